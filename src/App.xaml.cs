@@ -63,7 +63,7 @@ namespace CityClock
         // This code will not execute when the application is reactivated
         private void Application_Launching(object sender, LaunchingEventArgs e)
         {
-            
+            StateUtilities.IsLaunching = true;
                         
             
         }
@@ -72,7 +72,7 @@ namespace CityClock
         // This code will not execute when the application is first launched
         private void Application_Activated(object sender, ActivatedEventArgs e)
         {
-           
+            StateUtilities.IsLaunching = false;
         }
 
         // Code to execute when the application is deactivated (sent to background)

@@ -153,7 +153,7 @@ namespace CityClock
         {
             // _parameter is passed unencoded in the query string to the About page under the key
             // stringFromPage1.
-            this.NavigationService.Navigate(new Uri("/View/About.xaml?stringFromPage1=" + _parameter, UriKind.RelativeOrAbsolute));                 
+            this.NavigationService.Navigate(new Uri("/Views/About.xaml?stringFromPage1=" + _parameter, UriKind.RelativeOrAbsolute));                 
         }
 
         void OnShowSettings(object send, EventArgs e)
@@ -162,7 +162,7 @@ namespace CityClock
             // Navigates through the root frame rather than this page's NavigationService;
             // RootVisual has to be a PhoneApplicationFrame or MainRoot is null.
             MainRoot = Application.Current.RootVisual as PhoneApplicationFrame;
-            MainRoot.Navigate(new Uri("/View/Settings.xaml", UriKind.Relative));
+            MainRoot.Navigate(new Uri("/Views/Settings.xaml", UriKind.Relative));
                     
         }
 
@@ -337,9 +337,8 @@ namespace CityClock
 
             Storyboard.SetTarget(_aniRotation, _rotationTransform);
             Storyboard.SetTarget(_aniOpacity3, _imgBG);
-            // _aniHeight2 is built above with the middle height but is never targeted or added to
-            // the storyboard, so the middle height argument has no effect here.
             Storyboard.SetTarget(_aniHeight, _GridContent);
+            Storyboard.SetTarget(_aniHeight2, _GridMiddle);
             Storyboard.SetTarget(_aniOpacity, _TimeRotate);
             Storyboard.SetTarget(_aniOpacity2, _TFSeparator);
 
@@ -347,6 +346,7 @@ namespace CityClock
             // above, rather than through LayoutRoot.RenderTransform.
             Storyboard.SetTargetProperty(_aniRotation, new PropertyPath("RotateTransform.Angle"));
             Storyboard.SetTargetProperty(_aniHeight, new PropertyPath("Height"));
+            Storyboard.SetTargetProperty(_aniHeight2, new PropertyPath("Height"));
             Storyboard.SetTargetProperty(_aniOpacity, new PropertyPath("Opacity"));
             Storyboard.SetTargetProperty(_aniOpacity2, new PropertyPath("Opacity"));
             Storyboard.SetTargetProperty(_aniOpacity3, new PropertyPath("Opacity"));
@@ -354,6 +354,7 @@ namespace CityClock
 
             _SbRotation.Children.Add(_aniRotation);
             _SbRotation.Children.Add(_aniHeight);
+            _SbRotation.Children.Add(_aniHeight2);
             _SbRotation.Children.Add(_aniOpacity);
             _SbRotation.Children.Add(_aniOpacity2);
             _SbRotation.Children.Add(_aniOpacity3);
