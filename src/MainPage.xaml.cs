@@ -51,6 +51,8 @@ namespace CityClock
 
         void OnMainPageLoaded(object sender, RoutedEventArgs e)
         {
+            // Loaded comes again each time Back returns to the page; the page is set up once.
+            Loaded -= OnMainPageLoaded;
             InitApplicationBar();
 
             //Binds the background brush of the middle grid to the view model
@@ -344,7 +346,7 @@ namespace CityClock
 
             // The path is resolved against the RotateTransform itself, which is set as the target
             // above, rather than through LayoutRoot.RenderTransform.
-            Storyboard.SetTargetProperty(_aniRotation, new PropertyPath("RotateTransform.Angle"));
+            Storyboard.SetTargetProperty(_aniRotation, new PropertyPath("Angle"));
             Storyboard.SetTargetProperty(_aniHeight, new PropertyPath("Height"));
             Storyboard.SetTargetProperty(_aniHeight2, new PropertyPath("Height"));
             Storyboard.SetTargetProperty(_aniOpacity, new PropertyPath("Opacity"));

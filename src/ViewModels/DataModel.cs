@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using CityClock.Converter;
 
 namespace CityClock.ViewModels
 {
@@ -16,7 +17,9 @@ namespace CityClock.ViewModels
             get { return _selectedColor; }
             set
             {
-                _selectedColor = value;
+                // An index outside the colour list is refused; the listeners read the kept one again.
+                if (value >= 0 && value < IntToSolidColorBrushConverter.ColorTable.Length)
+                    _selectedColor = value;
                 if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs("SelectedColor"));
             }

@@ -53,7 +53,19 @@ namespace System.Windows.Media.Animation
         public void Begin()
         {
             foreach (var animation in Children.OfType<DoubleAnimation>())
-                animation.Target.GetType().GetProperty(animation.TargetProperty.Path.Split('.').Last()).SetValue(animation.Target, animation.To);
+            {
+                // Each step of the path is a property of the value the step before gives.
+                object target = animation.Target;
+                var steps = animation.TargetProperty.Path.Split('.');
+                for (var i = 0; i < steps.Length; i++)
+                {
+                    var property = target.GetType().GetProperty(steps[i]) ?? throw new InvalidOperationException("Cannot resolve TargetProperty " + animation.TargetProperty.Path);
+                    if (i < steps.Length - 1)
+                        target = property.GetValue(target);
+                    else
+                        property.SetValue(target, animation.To);
+                }
+            }
             Completed?.Invoke(this, EventArgs.Empty);
         }
     }

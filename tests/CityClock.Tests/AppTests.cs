@@ -178,6 +178,8 @@ namespace CityClock.Tests
             Emulator.Type("_tbCount", "4");
             Assert.Contains(Colours + "4\n", Emulator.Screen());
             Assert.Equal(4, SelectedColor);
+            Emulator.Type("_tbCount", "99");
+            Assert.Equal(4, SelectedColor);
         }
     }
 
