@@ -54,19 +54,15 @@ namespace System.Windows.Media.Animation
         {
             foreach (var animation in Children.OfType<DoubleAnimation>())
             {
-                // Each step of the path is a property of the value the step before gives.
-                object target = animation.Target;
+                // Each step of the path but the last gives the object that the next step is read on.
                 var steps = animation.TargetProperty.Path.Split('.');
-                for (var i = 0; i < steps.Length; i++)
-                {
-                    var property = target.GetType().GetProperty(steps[i]) ?? throw new InvalidOperationException("Cannot resolve TargetProperty " + animation.TargetProperty.Path);
-                    if (i < steps.Length - 1)
-                        target = property.GetValue(target);
-                    else
-                        property.SetValue(target, animation.To);
-                }
+                var owner = steps[..^1].Aggregate((object)animation.Target, (value, step) => Property(value, step, animation).GetValue(value));
+                Property(owner, steps[^1], animation).SetValue(owner, animation.To);
             }
             Completed?.Invoke(this, EventArgs.Empty);
         }
+
+        static Reflection.PropertyInfo Property(object owner, string step, Timeline animation) =>
+            owner.GetType().GetProperty(step) ?? throw new InvalidOperationException("Cannot resolve TargetProperty " + animation.TargetProperty.Path);
     }
 }
