@@ -263,9 +263,9 @@ namespace CityClock
             appBarHide.Text = CityClock.Properties.AppResources.String_Icon_3;
             appBarHide.Click += OnHideAppBar;
 
-            ApplicationBar.Buttons.Add(appBarInfo as IApplicationBarIconButton);
-            ApplicationBar.Buttons.Add(appBarSettings as IApplicationBarIconButton);
-            ApplicationBar.Buttons.Add(appBarHide as IApplicationBarIconButton);
+            ApplicationBar.Buttons.Add(appBarInfo);
+            ApplicationBar.Buttons.Add(appBarSettings);
+            ApplicationBar.Buttons.Add(appBarHide);
 
             ApplicationBar.StateChanged += OnApplicationBarStateChanged;
         }

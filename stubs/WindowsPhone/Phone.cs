@@ -83,9 +83,7 @@ namespace Microsoft.Phone.Shell
         public event EventHandler<ApplicationBarStateChangedEventArgs> StateChanged { add { } remove { } }
     }
 
-    public interface IApplicationBarIconButton { }
-
-    public class ApplicationBarIconButton : IApplicationBarIconButton
+    public class ApplicationBarIconButton
     {
         public ApplicationBarIconButton(Uri iconUri) { IconUri = iconUri; }
         public Uri IconUri { get; set; }
