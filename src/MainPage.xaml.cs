@@ -79,8 +79,7 @@ namespace CityClock
             // swapped for another object, these bindings keep following the old one.
             _colorBinding.Source = _app.ViewModel.CurrDataItem;
             _colorBinding.Mode = System.Windows.Data.BindingMode.OneWay;
-            IntToSolidColorBrushConverter intToSolidColorBrush = new IntToSolidColorBrushConverter();
-            _colorBinding.Converter = intToSolidColorBrush;
+            _colorBinding.Converter = new IntToSolidColorBrushConverter();
             
             Binding colorBinding2 = new Binding();
             colorBinding2.Path = new PropertyPath("SelectedColor");
@@ -94,8 +93,7 @@ namespace CityClock
             _colorBindingLight.Path = new PropertyPath("SelectedColor");
             _colorBindingLight.Source = _app.ViewModel.CurrDataItem;
             _colorBindingLight.Mode = System.Windows.Data.BindingMode.OneWay;
-            IntToSolidColorBrushConverterLight intToSolidColorBrush2 = new IntToSolidColorBrushConverterLight();
-            _colorBindingLight.Converter = intToSolidColorBrush2;
+            _colorBindingLight.Converter = new IntToSolidColorBrushConverterLight();
 
             //Sets Foreground-Brush with values from the datamodells-collection with the selected color. Animations take place in xaml
             TFSecLeft.SetBinding(TextBlock.ForegroundProperty, _colorBinding);
@@ -273,9 +271,6 @@ namespace CityClock
         protected override void OnNavigatedFrom(NavigationEventArgs e)
         {
             System.Diagnostics.Debug.WriteLine("OnNavigatedFrom in 1\n");
-
-            App _page = Application.Current as App;
-
 
             base.OnNavigatedFrom(e);
             

@@ -66,11 +66,10 @@ namespace CityClock.Views
         {
 
             Debug.WriteLine("OnNavigatedFrom in 1\n");
-            App localApp = Application.Current as App;
             base.OnNavigatedFrom(e);
             // This runs on every exit, even right after Save, so the model is saved once more each
             // time.
-            localApp.ViewModel.SaveDataModel();
+            app.ViewModel.SaveDataModel();
         }
 
         /// <summary>
@@ -81,7 +80,6 @@ namespace CityClock.Views
         {
 
             Debug.WriteLine("OnNavigatedTo in 1\n");
-            App localApp = Application.Current as App;
             base.OnNavigatedTo(e);
         }
     }
