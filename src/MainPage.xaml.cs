@@ -63,13 +63,13 @@ namespace CityClock
             _GridMiddle.SetBinding(Grid.BackgroundProperty, bindingBackgroundBrush);
 
             //Binding the visibility of the raster image to the app theme via a converter
-            Binding bindingOpacity = new Binding();
-            bindingOpacity.Path = new PropertyPath("AppTheme");
-            bindingOpacity.Source = _app.ViewModel;
-            bindingOpacity.Mode = BindingMode.OneWay;
-            bindingOpacity.Converter = new MyEnumToStringConverter();
+            Binding bindingVisibility = new Binding();
+            bindingVisibility.Path = new PropertyPath("AppTheme");
+            bindingVisibility.Source = _app.ViewModel;
+            bindingVisibility.Mode = BindingMode.OneWay;
+            bindingVisibility.Converter = new MyEnumToStringConverter();
 
-            _imgRaster.SetBinding(Control.VisibilityProperty, bindingOpacity);
+            _imgRaster.SetBinding(Control.VisibilityProperty, bindingVisibility);
 
 
             //This statement point out to the selecetd Color-Property. is bound with an Converter which is changing the safed color-ints into Brushes which are accepted from TextBlocks
